@@ -111,6 +111,7 @@ namespace PDFMerge
             // Setting a document path rather than an executable relies on shell execution to open
             // the default viewer.
             p.StartInfo.FileName = FilePath;
+            p.StartInfo.UseShellExecute = true;
             p.Start();
         }
     }

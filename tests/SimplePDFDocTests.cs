@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Runtime.CompilerServices;
+using System.Threading;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using Xunit;
@@ -60,6 +61,24 @@ namespace PDFMerge
         public void RefusesFileThatIsNotPdf()
         {
             Assert.ThrowsAny<IOException>(() => new SimplePDFDoc(Path.GetTempFileName()));
+        }
+
+        [Fact]
+        public void OpenDocumentHandsFileToDefaultViewer()
+        {
+            string path = MakePdf(1);
+            string log = Path.GetTempFileName();
+            string stubs = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../stubs"));
+            Environment.SetEnvironmentVariable("PATH", stubs + ":" + Environment.GetEnvironmentVariable("PATH"));
+            Environment.SetEnvironmentVariable("XDG_OPEN_LOG", log);
+
+            new SimplePDFDoc(path).OpenDocument();
+
+            for (int i = 0; i < 50 && !File.ReadAllText(log).Contains(path); i++)
+            {
+                Thread.Sleep(100);
+            }
+            Assert.Contains(path, File.ReadAllText(log));
         }
     }
 }
