@@ -68,38 +68,48 @@ namespace PDFMerge
         public SimplePDFDoc(string _filePath)
         {
             PdfReader reader = new PdfReader(_filePath);
-            iTextSharp.text.Rectangle rect = reader.GetPageSizeWithRotation(1);
+            try
+            {
+                iTextSharp.text.Rectangle rect = reader.GetPageSizeWithRotation(1);
 
-            // PDF sizes are in points, 72 per inch, so a rotated 612x792 first page gives
-            // "8.5x11".
-            PageSize = String.Format("{0}x{1}", rect.Width / 72.0f, rect.Height / 72.0f);
+                // PDF sizes are in points, 72 per inch, so a rotated 612x792 first page gives
+                // "8.5x11".
+                PageSize = String.Format("{0}x{1}", rect.Width / 72.0f, rect.Height / 72.0f);
 
 
-            FilePath = _filePath;
-            NumPages = reader.NumberOfPages;
-
-            reader.Close();
-            reader = null;
+                FilePath = _filePath;
+                NumPages = reader.NumberOfPages;
+            }
+            finally
+            {
+                reader.Close();
+                reader = null;
+            }
         }
 
         public SimplePDFDoc(string _filePath, string _Name)
         {
             PdfReader reader = new PdfReader(_filePath);
-            iTextSharp.text.Rectangle rect = reader.GetPageSizeWithRotation(1);
+            try
+            {
+                iTextSharp.text.Rectangle rect = reader.GetPageSizeWithRotation(1);
 
-            PageSize = String.Format("{0}x{1}", rect.Width / 72.0f, rect.Height / 72.0f);
+                PageSize = String.Format("{0}x{1}", rect.Width / 72.0f, rect.Height / 72.0f);
 
 
-            FilePath = _filePath;
-            NumPages = reader.NumberOfPages;
+                FilePath = _filePath;
+                NumPages = reader.NumberOfPages;
 
-            // Marks the file as temporary so the finalizer deletes it.
-            FromScanner = true;
+                // Marks the file as temporary so the finalizer deletes it.
+                FromScanner = true;
 
-            FriendlyName = _Name;
-
-            reader.Close();
-            reader = null;
+                FriendlyName = _Name;
+            }
+            finally
+            {
+                reader.Close();
+                reader = null;
+            }
 
             
         }
@@ -113,6 +123,7 @@ namespace PDFMerge
             p.StartInfo.FileName = FilePath;
             p.StartInfo.UseShellExecute = true;
             p.Start();
+            p.Dispose();
         }
     }
 }
