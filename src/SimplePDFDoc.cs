@@ -65,9 +65,9 @@ namespace PDFMerge
             }
         }
 
-        public SimplePDFDoc(string _filePath)
+        public SimplePDFDoc(string filePath)
         {
-            PdfReader reader = new PdfReader(_filePath);
+            PdfReader reader = new PdfReader(filePath);
             try
             {
                 iTextSharp.text.Rectangle rect = reader.GetPageSizeWithRotation(1);
@@ -77,7 +77,7 @@ namespace PDFMerge
                 PageSize = String.Format("{0}x{1}", rect.Width / 72.0f, rect.Height / 72.0f);
 
 
-                FilePath = _filePath;
+                FilePath = filePath;
                 NumPages = reader.NumberOfPages;
             }
             finally
@@ -87,9 +87,9 @@ namespace PDFMerge
             }
         }
 
-        public SimplePDFDoc(string _filePath, string _Name)
+        public SimplePDFDoc(string filePath, string name)
         {
-            PdfReader reader = new PdfReader(_filePath);
+            PdfReader reader = new PdfReader(filePath);
             try
             {
                 iTextSharp.text.Rectangle rect = reader.GetPageSizeWithRotation(1);
@@ -97,13 +97,13 @@ namespace PDFMerge
                 PageSize = String.Format("{0}x{1}", rect.Width / 72.0f, rect.Height / 72.0f);
 
 
-                FilePath = _filePath;
+                FilePath = filePath;
                 NumPages = reader.NumberOfPages;
 
                 // Marks the file as temporary so the finalizer deletes it.
                 FromScanner = true;
 
-                FriendlyName = _Name;
+                FriendlyName = name;
             }
             finally
             {
